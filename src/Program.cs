@@ -61,20 +61,27 @@ namespace SDCardWriteTest
             startTime = DateTime.Now;
             Debug.Print(timeNow.ToString());
             int numPackets = 1000;
-            for (int i = 0; i < numPackets; i++)
+            try
             {
-                testFile.Write(logByteArray, 0, logByteArray.Length);
-                // This pause adds to the elapsed time, so changing it or numPackets also changes
-                // the 2 s taken off below.
-                Thread.Sleep(2);
+                for (int i = 0; i < numPackets; i++)
+                {
+                    testFile.Write(logByteArray, 0, logByteArray.Length);
+                    // This pause adds to the elapsed time, so changing it or numPackets also changes
+                    // the 2 s taken off below.
+                    Thread.Sleep(2);
+                }
+            }
+            finally
+            {
+                testFile.Close(); //Flush the file to the card and release it, even when a write fails
             }
             endTime = DateTime.Now;
-            Debug.Print(timeNow.ToString());                        
+            Debug.Print(endTime.ToString());                        
             timeDiff = endTime.Subtract(startTime);
             // Subtracting 2 seconds removes the pauses from the timing, since 1000 sleeps of 2 ms
             // add about 2 s. Example: 1000 × 4096 = 4,096,000 bytes over 6.5 s measured gives
             // 4,096,000 / 4.5 ≈ 910,222 bytes/second.
-            writeRate = numPackets * logByteArrayLength / (timeDiff.Seconds + (double)timeDiff.Milliseconds / 1000 - 2);
+            writeRate = numPackets * logByteArrayLength / (timeDiff.Minutes * 60 + timeDiff.Seconds + (double)timeDiff.Milliseconds / 1000 - 2);
             Debug.Print("Write Rate (bytes/second)  = " + writeRate.ToString("F0"));           
         }
     }

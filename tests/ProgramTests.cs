@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -73,8 +72,7 @@ namespace SDCardWriteTest.Tests
             Assert.Single(added);
             DateTime named = DateTime.ParseExact(added[0], "yyyy-M-d'T'H-m-s", CultureInfo.InvariantCulture);
             Assert.InRange(named, before, DateTime.Now);
-            // Program leaves its file open and Mono locks it: close it as the end of the process would.
-            ((FileStream)typeof(Program).GetField("testFile", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Dispose();
+            // Mono locks a file open for writing, so this read also fails when Main leaves it open.
             byte[] data = File.ReadAllBytes(Path.Combine(card, added[0]));
             Assert.Equal(4096000, data.Length);
             for (int i = 0; i < data.Length; i++)
